@@ -265,7 +265,7 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
-            if (socketException.Message.Contains("actively refused"))
+            if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError(socketException, "Failed connecting. " + socketException.Message);
                 result.Success = false;
@@ -447,7 +447,7 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
-            if (socketException.Message.Contains("actively refused"))
+            if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError("Failed connecting. " + socketException.Message);
                 result.Success = false;
@@ -539,7 +539,7 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
-            if (socketException.Message.Contains("actively refused"))
+            if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError("Failed connecting. " + socketException.Message);
                 result.Success = false;
@@ -631,7 +631,7 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
-            if (socketException.Message.Contains("actively refused"))
+            if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError("Failed connecting. " + socketException.Message);
                 result.Success = false;
@@ -750,7 +750,7 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
-            if (socketException.Message.Contains("actively refused"))
+            if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError(exception: socketException, "Failed connecting to router " + connectionConfig.Name + ". " + socketException.Message);
                 result.Success = false;
@@ -840,11 +840,12 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
-            if (socketException.Message.Contains("actively refused"))
+            if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError(exception: socketException, "Failed connecting. " + socketException.Message);
                 result.Success = false;
                 result.ErrorMessage = "API most likely not enabled on Router. " + socketException.Message;
+                result.ApiNotEnabledError = true;
             }
         }
         catch (OperationCanceledException operationCanceledException)
@@ -926,12 +927,13 @@ public class MikrotikServices : IMikrotikServices
 
             OnProgressChanged(90, "Retrieving info..6..");
             result.Update();
+            result.Success = true;
             connection?.Close();
             OnProgressChanged(100, "RouterInfo retrieved.");
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
-            if (socketException.Message.Contains("actively refused"))
+            if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError(exception: socketException, "Failed connecting. " + socketException.Message);
                 result.Success = false;
@@ -1523,8 +1525,8 @@ public class MikrotikServices : IMikrotikServices
     private string BuildDownloadDestinationFileName(string destinationPath, string fileName)
     {
         destinationPath = FileHelper.EnsureTrailingDelimiter(destinationPath);
-        fileName = fileName.Replace("/", "\\");
-        if (fileName.StartsWith("\\"))
+        fileName = fileName.Replace('/', Path.DirectorySeparatorChar);
+        if (fileName.StartsWith(Path.DirectorySeparatorChar))
         {
             fileName = fileName.Substring(1);
         }
@@ -1535,8 +1537,8 @@ public class MikrotikServices : IMikrotikServices
     private string BuildDownloadDestinationFolder(string destinationPath, string folder)
     {
         destinationPath = FileHelper.EnsureTrailingDelimiter(destinationPath);
-        folder = folder.Replace("/", "\\");
-        if (folder.StartsWith("\\"))
+        folder = folder.Replace('/', Path.DirectorySeparatorChar);
+        if (folder.StartsWith(Path.DirectorySeparatorChar))
         {
             folder = folder.Substring(1);
         }

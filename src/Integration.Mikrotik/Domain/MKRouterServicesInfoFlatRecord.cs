@@ -1,4 +1,3 @@
-using Prireto.Common.Core.Helpers;
 
 using Newtonsoft.Json.Linq;
 

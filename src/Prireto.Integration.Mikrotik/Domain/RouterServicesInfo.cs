@@ -30,8 +30,8 @@ public class RouterServicesInfo : RouterConnectionInfoBase
         }
     }
     public MKSystemRouterboard Routerboard { get; set; } = new MKSystemRouterboard();
-    public bool ApiEnabled { get; private set; }
-    public bool SshEnabled { get; private set; }
+    public bool ApiEnabled => this.Services.Any(item => string.Compare(item.Name, "api", StringComparison.InvariantCultureIgnoreCase) == 0 && !item.Disabled && !item.Invalid);
+    public bool SshEnabled => this.Services.Any(item => string.Compare(item.Name, "ssh", StringComparison.InvariantCultureIgnoreCase) == 0 && !item.Disabled && !item.Invalid);
     public bool ApiNotEnabledError { get; set; }
     public bool HasSocketException { get; set; }
     public bool BackupPortUsed { get; set; }

@@ -1,0 +1,18 @@
+namespace Prireto.Common.Core.EventArgs;
+
+public class ProgressEventArgs : System.EventArgs
+{
+    public int Percentage { get; }
+    public string Message { get; }
+
+    public ProgressEventArgs(int percentage, string message = "")
+    {
+        this.Percentage = percentage;
+        this.Message = message;
+    }
+
+    public override string ToString()
+    {
+        return $"{nameof(this.Percentage)}: {this.Percentage}, {nameof(this.Message)}: {this.Message}";
+    }
+}

@@ -1,0 +1,5 @@
+namespace Prireto.Integration.Mikrotik.Domain;
+
+public class MainRouterConnectionTestResult : MainRouterConnectionInfo
+{
+}

@@ -1,0 +1,8 @@
+// Replaces the tik4net package (not served by the NuGet registry here) for this repository: only the members its callers use.
+namespace tik4net;
+
+public interface ITikCommandParameter
+{
+    string Name { get; }
+    string Value { get; }
+}

@@ -1,0 +1,7 @@
+// Replaces the tik4net package (not served by the NuGet registry here) for this repository: only the members its callers use.
+namespace tik4net;
+
+public enum TikConnectionType
+{
+    Api
+}
