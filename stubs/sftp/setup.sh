@@ -24,9 +24,9 @@ chown -R "$account:" "$root/flash"
 
 ssh-keygen -A >/dev/null
 mkdir -p /run/sshd
-if [ -f /run/sshd-routeros.pid ]; then
-  kill "$(cat /run/sshd-routeros.pid)" 2>/dev/null || true
-  for _ in $(seq 50); do [ -f /run/sshd-routeros.pid ] || break; sleep 0.1; done
+# stop the sshd of an earlier run (of this or another checkout)
+if pkill -f 'sshd -f .*stubs/sftp/sshd_config'; then
+  for _ in $(seq 50); do pgrep -f 'sshd -f .*stubs/sftp/sshd_config' >/dev/null || break; sleep 0.1; done
 fi
 /usr/sbin/sshd -f "$here/sshd_config"
 echo "SFTP stand-in: $account@127.0.0.2 and @127.0.0.3, port 22, chroot $root"

@@ -30,6 +30,7 @@ public class ApiCommand : ITikCommand
         return Execute().Rows;
     }
 
+    // the rows up to "!done": the router stand-in answers monitor and info commands once
     public IEnumerable<ITikReSentence> ExecuteListWithDuration(int durationSec)
     {
         return Execute().Rows;
