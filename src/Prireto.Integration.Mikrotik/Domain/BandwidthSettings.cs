@@ -13,9 +13,4 @@ public class BandwidthSettings
         this.UploadRate = parts[0];
         this.DownloadRate = parts.Length > 1 ? parts[1] : parts[0];
     }
-
-    public override string ToString()
-    {
-        return $"{nameof(this.UploadRate)}: {this.UploadRate}, {nameof(this.DownloadRate)}: {this.DownloadRate}";
-    }
 }

@@ -7,10 +7,6 @@ public class MKActiveConnection
     public string Name { get; set; } = string.Empty;
     public string Address { get; set; } = string.Empty;
 
-    public MKActiveConnection()
-    {
-    }
-
     public MKActiveConnection(PppActive tik4NetObject)
     {
         this.Name = tik4NetObject.Name;

@@ -7,10 +7,6 @@ public class MKHotspotUser
     public string Id { get; set; } = string.Empty;
     public string Server { get; set; } = string.Empty;
 
-    public MKHotspotUser()
-    {
-    }
-
     public MKHotspotUser(HotspotUser tik4NetObject)
     {
         this.Id = tik4NetObject.Id;

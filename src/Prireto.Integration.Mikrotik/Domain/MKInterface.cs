@@ -8,10 +8,6 @@ public class MKInterface
     public long TxByte { get; set; }
     public long RxByte { get; set; }
 
-    public MKInterface()
-    {
-    }
-
     public MKInterface(Interface tik4NetObject)
     {
         this.Type = tik4NetObject.Type;

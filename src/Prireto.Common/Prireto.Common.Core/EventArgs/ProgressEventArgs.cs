@@ -10,9 +10,4 @@ public class ProgressEventArgs : System.EventArgs
         this.Percentage = percentage;
         this.Message = message;
     }
-
-    public override string ToString()
-    {
-        return $"{nameof(this.Percentage)}: {this.Percentage}, {nameof(this.Message)}: {this.Message}";
-    }
 }

@@ -3,7 +3,7 @@ namespace Prireto.Common.Core.Utils;
 // paths may use \ or /: the results use the platform's separator
 public static class FileHelper
 {
-    public static string ToPlatformPath(string path)
+    private static string ToPlatformPath(string path)
     {
         return path.Replace('\\', Path.DirectorySeparatorChar).Replace('/', Path.DirectorySeparatorChar);
     }

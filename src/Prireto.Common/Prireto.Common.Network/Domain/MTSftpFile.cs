@@ -8,9 +8,4 @@ public class MTSftpFile
     public bool IsRegularFile { get; set; }
     // the local file a source entry comes from
     public string SourceFileName { get; set; } = string.Empty;
-
-    public override string ToString()
-    {
-        return $"{nameof(this.FullName)}: {this.FullName}, {nameof(this.IsDirectory)}: {this.IsDirectory}, {nameof(this.IsRegularFile)}: {this.IsRegularFile}, {nameof(this.SourceFileName)}: {this.SourceFileName}";
-    }
 }
