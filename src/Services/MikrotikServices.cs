@@ -265,10 +265,10 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
+            result.Success = false;
             if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError(socketException, "Failed connecting. " + socketException.Message);
-                result.Success = false;
                 result.ErrorMessage = "API most likely not enabled on Router. " + socketException.Message;
                 result.ApiNotEnabledError = true;
             }
@@ -447,10 +447,10 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
+            result.Success = false;
             if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError("Failed connecting. " + socketException.Message);
-                result.Success = false;
                 result.ErrorMessage = "API most likely not enabled on Router. " + socketException.Message;
                 result.ApiNotEnabledError = true;
             }
@@ -539,10 +539,10 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
+            result.Success = false;
             if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError("Failed connecting. " + socketException.Message);
-                result.Success = false;
                 result.ErrorMessage = "API most likely not enabled on Router. " + socketException.Message;
                 result.ApiNotEnabledError = true;
             }
@@ -631,10 +631,10 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
+            result.Success = false;
             if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError("Failed connecting. " + socketException.Message);
-                result.Success = false;
                 result.ErrorMessage = "API most likely not enabled on Router. " + socketException.Message;
                 result.ApiNotEnabledError = true;
             }
@@ -750,10 +750,10 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
+            result.Success = false;
             if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError(exception: socketException, "Failed connecting to router " + connectionConfig.Name + ". " + socketException.Message);
-                result.Success = false;
                 result.ErrorMessage = "API most likely not enabled on Router. " + socketException.Message;
                 result.ApiNotEnabledError = true;
             }
@@ -840,13 +840,15 @@ public class MikrotikServices : IMikrotikServices
         }
         catch (System.Net.Sockets.SocketException socketException)
         {
+            result.Success = false;
             if (socketException.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
             {
                 _logger.LogError(exception: socketException, "Failed connecting. " + socketException.Message);
-                result.Success = false;
                 result.ErrorMessage = "API most likely not enabled on Router. " + socketException.Message;
                 result.ApiNotEnabledError = true;
             }
+
+            result.HasSocketException = true;
         }
         catch (OperationCanceledException operationCanceledException)
         {
@@ -1161,11 +1163,12 @@ public class MikrotikServices : IMikrotikServices
 
     public MKServiceEnableResponse EnableService(string serviceName)
     {
-        DoUpdateServiceStatus(serviceName, true);
-        return new MKServiceEnableResponse();
+        MKServiceEnableResponse response = new MKServiceEnableResponse();
+        DoUpdateServiceStatus(serviceName, true, response);
+        return response;
     }
 
-    private void DoUpdateServiceStatus(string serviceName, bool enable)
+    private void DoUpdateServiceStatus(string serviceName, bool enable, MKServiceEnableResponse response)
     {
         try
         {
@@ -1184,12 +1187,14 @@ public class MikrotikServices : IMikrotikServices
             ITikCommand command = connection.CreateCommandAndParameters("/ip/service/set",
                 "disabled", targetStatus, ".id", id);
             command.ExecuteNonQuery();
+            response.Success = true;
 
             connection.Close();
         }
         catch (Exception exception)
         {
             _logger.LogError(exception: exception, $"Failed to enable {serviceName} service. " + exception.Message);
+            response.ErrorMessage = exception.Message;
         }
     }
 
@@ -1516,7 +1521,7 @@ public class MikrotikServices : IMikrotikServices
             ITikCommand command = connection.CreateCommand("/system/reboot", new ITikCommandParameter[] { });
             command.ExecuteNonQuery();
         }
-        catch (Exception exception)
+        catch (IOException exception)
         {
             _logger.LogError(exception: exception, "Failed in actual reboot. " + exception.Message);
         }

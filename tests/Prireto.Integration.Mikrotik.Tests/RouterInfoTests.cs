@@ -87,7 +87,9 @@ public class RouterInfoTests : RouterStandInTestBase
         Assert.Equal(("7.16.1 (stable)", "8931440400012345101"), (version.OSVersion, version.UICC));
         Assert.Empty(version.WirelessNetworks);
         Assert.Equal(new[] { ("Bus-101 Free WiFi", false), ("Bus-101 Staff", true) }, wireless.WirelessNetworks.Select(item => (item.Ssid, item.HideSsid)));
-        Assert.Equal("staff-101-key", profiles.WirelessSecurityProfiles.Single(item => item.Name == "staff").Wpa2PreSharedKey);
+        MKWirelessSecurityProfile staff = profiles.WirelessSecurityProfiles.Single(item => item.Name == "staff");
+        Assert.Equal("staff-101-key", staff.Wpa2PreSharedKey);
+        Assert.DoesNotContain("staff-101-key", staff.ToString());
         Assert.Equal(new[] { "2M/4M", "1M/2M" }, hotspot.HotspotUserProfiles.Select(item => item.RateLimit));
     }
 

@@ -92,8 +92,12 @@ public class ServicesTests : RouterStandInTestBase
         routerServices.GetAllRouterServicesInfo((_, _) => { });
         RouterConfiguration bus102 = new RouterConfigurationInfoProvider().GetRouterConfigurations().Single(item => item.Name == "bus-102");
 
-        routerServices.EnableService(bus102, "ftp");
-        routerServices.EnableService(bus102, "gopher");
+        MKServiceEnableResponse enabled = routerServices.EnableService(bus102, "ftp");
+        MKServiceEnableResponse missing = routerServices.EnableService(bus102, "gopher");
+
+        Assert.True(enabled.Success);
+        Assert.False(missing.Success);
+        Assert.NotEmpty(missing.ErrorMessage);
 
         IList<MKService> services = routerServices.GetRouterServiceInfo(bus102).Services;
         Assert.False(services.Single(item => item.Name == "ftp").Disabled);

@@ -57,4 +57,14 @@ public class WirelessBandwidthRebootTests : RouterStandInTestBase
         Assert.True(before >= TimeSpan.FromSeconds(2));
         Assert.True(_routerServices.GetRouterVersionAndUicc(_bus101).SystemResource.RouterUptime < before);
     }
+
+    [Fact]
+    public void RebootWithAWrongPasswordFailsAndTheRouterKeepsRunning()
+    {
+        Thread.Sleep(1100);
+        RouterConfiguration wrongPassword = new RouterConfiguration { Name = "bus-101", IpAddress = _bus101.IpAddress, Port = _bus101.Port, UserName = _bus101.UserName, Password = "wrong" };
+
+        Assert.ThrowsAny<Exception>(() => _services.RebootRouter(wrongPassword));
+        Assert.True(_routerServices.GetRouterVersionAndUicc(_bus101).SystemResource.RouterUptime >= TimeSpan.FromSeconds(1));
+    }
 }

@@ -1,3 +1,4 @@
+using Prireto.Common.Core.Extensions;
 using tik4net.Objects.Interface.Wireless;
 
 namespace Prireto.Integration.Mikrotik.Domain;
@@ -57,6 +58,6 @@ public class MKWirelessSecurityProfile
     }
     public override string ToString()
     {
-        return $"{nameof(this.Id)}: {this.Id}, {nameof(this.Name)}: {this.Name}, {nameof(this.AuthenticationTypes)}: {this.AuthenticationTypes}, {nameof(this.Mode)}: {this.Mode}, {nameof(this.Comment)}: {this.Comment}, {nameof(this.GroupCiphers)}: {this.GroupCiphers}, {nameof(this.GroupKeyUpdate)}: {this.GroupKeyUpdate}, {nameof(this.ManagementProtection)}: {this.ManagementProtection}, {nameof(this.ManagementProtectionKey)}: {this.ManagementProtectionKey}, {nameof(this.SupplicantIdentiy)}: {this.SupplicantIdentiy}, {nameof(this.UnicastCiphers)}: {this.UnicastCiphers}, {nameof(this.Wpa2PreSharedKey)}: {this.Wpa2PreSharedKey}, {nameof(this.WpaPreSharedKey)}: {this.WpaPreSharedKey}";
+        return $"{nameof(this.Id)}: {this.Id}, {nameof(this.Name)}: {this.Name}, {nameof(this.AuthenticationTypes)}: {this.AuthenticationTypes}, {nameof(this.Mode)}: {this.Mode}, {nameof(this.Comment)}: {this.Comment}, {nameof(this.GroupCiphers)}: {this.GroupCiphers}, {nameof(this.GroupKeyUpdate)}: {this.GroupKeyUpdate}, {nameof(this.ManagementProtection)}: {this.ManagementProtection}, {nameof(this.ManagementProtectionKey)}: {this.ManagementProtectionKey.Scramble()}, {nameof(this.SupplicantIdentiy)}: {this.SupplicantIdentiy}, {nameof(this.UnicastCiphers)}: {this.UnicastCiphers}, {nameof(this.Wpa2PreSharedKey)}: {this.Wpa2PreSharedKey.Scramble()}, {nameof(this.WpaPreSharedKey)}: {this.WpaPreSharedKey.Scramble()}";
     }
 }

@@ -200,10 +200,12 @@ internal static class TikConnectionExtensions
         try
         {
             Policy policy = CreateTimeOutPolicy();
+            List<TikLog> logs = new();
             policy.Execute(() =>
             {
-                DoActualGetLogs(connection, result);
+                DoActualGetLogs(connection, logs);
             });
+            result.AddRange(logs);
         }
         catch (Polly.Timeout.TimeoutRejectedException ex)
         {
@@ -245,10 +247,12 @@ internal static class TikConnectionExtensions
         try
         {
             Policy policy = CreateTimeOutPolicy();
+            List<MKFile> files = new();
             policy.Execute(() =>
             {
-                DoActualGetFiles(connection, result);
+                DoActualGetFiles(connection, files);
             });
+            result.AddRange(files);
         }
         catch (Polly.Timeout.TimeoutRejectedException ex)
         {
@@ -295,10 +299,12 @@ internal static class TikConnectionExtensions
         try
         {
             Policy policy = CreateTimeOutPolicy();
+            List<QueueSimple> queues = new();
             policy.Execute(() =>
             {
-                DoActualQueues(connection, result);
+                DoActualQueues(connection, queues);
             });
+            result.AddRange(queues);
         }
         catch (Polly.Timeout.TimeoutRejectedException ex)
         {
@@ -340,10 +346,12 @@ internal static class TikConnectionExtensions
         try
         {
             Policy policy = CreateTimeOutPolicy();
+            List<HotspotUserProfile> hotspotUserProfiles = new();
             policy.Execute(() =>
             {
-                DoActualHotspotUserProfiles(connection, result);
+                DoActualHotspotUserProfiles(connection, hotspotUserProfiles);
             });
+            result.AddRange(hotspotUserProfiles);
         }
         catch (Polly.Timeout.TimeoutRejectedException ex)
         {
@@ -387,7 +395,8 @@ internal static class TikConnectionExtensions
             Policy policy = CreateTimeOutPolicy();
             policy.Execute(() =>
             {
-                DoActualGetLTEInfo(connection, out lteInfo);
+                DoActualGetLTEInfo(connection, out RouterLTEInfo info);
+                lteInfo = info;
             });
         }
         catch (Polly.Timeout.TimeoutRejectedException ex)
