@@ -1172,7 +1172,7 @@ public class MikrotikServices : IMikrotikServices
     {
         try
         {
-            ITikConnection connection = GetConnection();
+            using ITikConnection connection = GetConnection();
 
             ITikCommand getServiceCommand = connection.CreateCommandAndParameters("/ip/service/print",
                 "name", serviceName);
@@ -1202,7 +1202,7 @@ public class MikrotikServices : IMikrotikServices
     {
         try
         {
-            ITikConnection connection = GetConnection();
+            using ITikConnection connection = GetConnection();
 
             ITikCommand getServiceCommand = connection.CreateCommandAndParameters("/ip/service/print",
                 "name", service.Name);
@@ -1279,6 +1279,7 @@ public class MikrotikServices : IMikrotikServices
         catch (Exception exception)
         {
             _logger.LogError(exception: exception, "Failed to get connection. [{message}]" + exception.Message, exception.Message);
+            connection.Dispose();
             throw;
         }
 

@@ -1,3 +1,4 @@
+using System.Net.NetworkInformation;
 using Prireto.Integration.Mikrotik.Domain;
 using Prireto.Integration.Mikrotik.Domain.Events;
 using Prireto.Integration.Mikrotik.Providers;
@@ -94,10 +95,15 @@ public class ServicesTests : RouterStandInTestBase
 
         MKServiceEnableResponse enabled = routerServices.EnableService(bus102, "ftp");
         MKServiceEnableResponse missing = routerServices.EnableService(bus102, "gopher");
+        RouterConfiguration wrongPassword = new RouterConfiguration { Name = "bus-102", IpAddress = bus102.IpAddress, Port = bus102.Port, UserName = bus102.UserName, Password = "wrong" };
+        MKServiceEnableResponse refused = routerServices.EnableService(wrongPassword, "ftp");
 
         Assert.True(enabled.Success);
         Assert.False(missing.Success);
         Assert.NotEmpty(missing.ErrorMessage);
+        Assert.False(refused.Success);
+        // each failed call has let go of its connection
+        Assert.DoesNotContain(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(), item => item.State == TcpState.Established && item.RemoteEndPoint.Port == 8729);
 
         IList<MKService> services = routerServices.GetRouterServiceInfo(bus102).Services;
         Assert.False(services.Single(item => item.Name == "ftp").Disabled);
