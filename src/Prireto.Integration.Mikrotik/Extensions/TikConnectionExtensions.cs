@@ -27,8 +27,8 @@ internal static class TikConnectionExtensions
 
         try
         {
-            var cmd1 = connection.CreateCommand("/system/identity/print");
-            result = cmd1.ExecuteScalar();
+            var cmd = connection.CreateCommand("/system/identity/print");
+            result = cmd.ExecuteScalar();
         }
         catch (Exception ex)
         {
@@ -541,7 +541,7 @@ internal static class TikConnectionExtensions
             var cmd = connection.CreateCommandAndParameters("/interface/lte/at-chat", "number", "0", "input", "AT+CSQ");
             string? strRet = cmd.ExecuteScalar();
             string val = strRet.Replace("+CSQ: ", "").Split(',')[0];
-            int ss = (int)(2 * (int.Parse(val) - 1)) - 111;
+            int ss = 2 * (int.Parse(val) - 1) - 111;
             signalStrength = ss.ToString() + " dBm";
         }
         catch (Exception ex)
@@ -714,8 +714,8 @@ internal static class TikConnectionExtensions
             {
                 string name = serviceSentence.GetString("name");
                 int port = serviceSentence.GetInteger("port", 0);
-                bool invalid = serviceSentence.GetInteger("invalid", true);
-                bool disabled = serviceSentence.GetInteger("disabled", true);
+                bool invalid = serviceSentence.GetBoolean("invalid", true);
+                bool disabled = serviceSentence.GetBoolean("disabled", true);
                 string tlsVersion = serviceSentence.GetString("tls-version");
                 string certificate = serviceSentence.GetString("certificate");
                 result.Add(new MKService { Name = name, Port = port, Invalid = invalid, Disabled = disabled, TlsVersion = tlsVersion, Certificate = certificate });
@@ -738,11 +738,10 @@ internal static class TikConnectionExtensions
 
     private static Policy CreateTimeOutPolicy()
     { 
-        var timeOutPolicy = Policy.Timeout(_timeOutSeconds, timeoutStrategy: TimeoutStrategy.Pessimistic, onTimeout: (context, timespan, task) =>
+        return Policy.Timeout(_timeOutSeconds, timeoutStrategy: TimeoutStrategy.Pessimistic, onTimeout: (context, timespan, task) =>
         {
             Serilog.Log.Logger.Information($"Operation timed out after {timespan.TotalSeconds} seconds.");
         });
-        return timeOutPolicy; 
     }
 
     static readonly int _timeOutSeconds = 6;
@@ -766,7 +765,7 @@ public static class TikReSentenceExtensions
         return defaultValue;
     }
 
-    public static bool GetInteger(this ITikReSentence thisItem, string key, bool defaultValue = false)
+    public static bool GetBoolean(this ITikReSentence thisItem, string key, bool defaultValue = false)
     {
         string value = thisItem.GetResponseFieldOrDefault(key, "");
         if (!String.IsNullOrEmpty(value))
