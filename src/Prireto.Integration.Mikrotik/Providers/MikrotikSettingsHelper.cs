@@ -26,9 +26,8 @@ namespace Prireto.Integration.Mikrotik.Providers
             var connectionName = config.GetString("Application:ConnectionName");
             if (string.IsNullOrEmpty(connectionName))
                 return new ConnectionInfoSettings();
-            var config2 = ConfigurationHelper.Get();
             var connectionInfoSectionName = "ConnectionInfo." + connectionName;
-            var section = config2.GetSection(connectionInfoSectionName);
+            var section = config.GetSection(connectionInfoSectionName);
             if (section == null)
                 return new ConnectionInfoSettings();
             var result = new ConnectionInfoSettings
@@ -45,8 +44,8 @@ namespace Prireto.Integration.Mikrotik.Providers
             var clientRouterBackupPorts = section.GetString("ClientRouterBackupPorts");
             if (!string.IsNullOrEmpty(clientRouterBackupPorts))
             {
-                var ll = clientRouterBackupPorts.ToListOfInt(",");
-                foreach (var p in ll)
+                var backupPorts = clientRouterBackupPorts.ToListOfInt(",");
+                foreach (var p in backupPorts)
                 {
                     result.ClientRouterBackupPorts.Add(p);
                 }
@@ -62,9 +61,7 @@ namespace Prireto.Integration.Mikrotik.Providers
             currentDirectory = ConfigurationHelper.CleanCurrentDir(currentDirectory, @"bin\Debug\net8.0-windows\");
             currentDirectory = ConfigurationHelper.CleanCurrentDir(currentDirectory, @"bin\Debug\net8.0-windows8.0\");
             currentDirectory = ConfigurationHelper.CleanCurrentDir(currentDirectory, @"bin\Debug\net8.0\");
-            var result = currentDirectory;
-            result = FileHelper.EnsureTrailingDelimiter(result) + $"Configuration\\";
-            return result;
+            return FileHelper.EnsureTrailingDelimiter(currentDirectory) + "Configuration\\";
         }
 
         internal static string GetFullFilteredRouterConfigurationsJsonFileName()
@@ -150,11 +147,11 @@ namespace Prireto.Integration.Mikrotik.Providers
 
         public static void SaveFilteredRouterConfigurations(IList<FilteredRouterConfiguration> configurations)
         {
-            var l = configurations.OrderBy(v => v.Name).ToList();
+            var sortedConfigurations = configurations.OrderBy(v => v.Name).ToList();
             var fileName = GetFullFilteredRouterConfigurationsJsonFileName();
             try
             {
-                var content = Newtonsoft.Json.JsonConvert.SerializeObject(l, Newtonsoft.Json.Formatting.Indented);
+                var content = Newtonsoft.Json.JsonConvert.SerializeObject(sortedConfigurations, Newtonsoft.Json.Formatting.Indented);
                 FileHelper.CreateFile(fileName, content);
                 if (!File.Exists(fileName))
                 {
@@ -171,11 +168,11 @@ namespace Prireto.Integration.Mikrotik.Providers
 
         public static void SaveRouterConfigurations(IList<RouterConfiguration> routerConfigurations)
         {
-            var l = routerConfigurations.OrderBy(v => v.Name).ToList();
+            var sortedConfigurations = routerConfigurations.OrderBy(v => v.Name).ToList();
             var fileName = GetFullRouterConfigurationsJsonFileName();
             try
             {
-                var content = Newtonsoft.Json.JsonConvert.SerializeObject(l, Newtonsoft.Json.Formatting.Indented);
+                var content = Newtonsoft.Json.JsonConvert.SerializeObject(sortedConfigurations, Newtonsoft.Json.Formatting.Indented);
                 FileHelper.CreateFile(fileName, content);
                 if (!File.Exists(fileName))
                 {

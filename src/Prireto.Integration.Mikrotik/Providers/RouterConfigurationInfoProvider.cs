@@ -10,16 +10,16 @@ namespace Prireto.Integration.Mikrotik.Providers
         public IList<RouterConfiguration> GetRouterConfigurations()
         {
             var result = MikrotikSettingsHelper.GetRouterConfigurations();
-            var cs = MikrotikSettingsHelper.GetConnectionInfoSettings();
+            var connectionInfoSettings = MikrotikSettingsHelper.GetConnectionInfoSettings();
             foreach (var c in result)
             {
                 if (c.Port == 0)
                 {
-                    c.Port = cs.ClientRouterPort;
+                    c.Port = connectionInfoSettings.ClientRouterPort;
                 }
-                c.UserName = cs.ClientRouterUserName;
-                c.Password = cs.ClientRouterPassword;
-                foreach (var p in cs.ClientRouterBackupPorts)
+                c.UserName = connectionInfoSettings.ClientRouterUserName;
+                c.Password = connectionInfoSettings.ClientRouterPassword;
+                foreach (var p in connectionInfoSettings.ClientRouterBackupPorts)
                 {
                     if (p != c.Port)
                     {

@@ -85,9 +85,9 @@ public class MikrotikRouterServicesBase
         var clientRouterBackupPorts = connectionInfoSettings.GetString("ClientRouterBackupPorts");
         if (!string.IsNullOrEmpty(clientRouterBackupPorts))
         {
-            var splatter = clientRouterBackupPorts.ToListOfInt(",");
+            var backupPorts = clientRouterBackupPorts.ToListOfInt(",");
 
-            foreach (var backupPort in splatter)
+            foreach (var backupPort in backupPorts)
             {
                 result.ClientRouterBackupPorts.Add(backupPort);
             }
