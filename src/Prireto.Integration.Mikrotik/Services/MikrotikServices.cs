@@ -53,21 +53,21 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            RouterInfo result1 = DoGetRouterInfo(item, cancellationToken);
+            RouterInfo attempt = DoGetRouterInfo(item, cancellationToken);
 
-            if (result1 is { Success: true, HasSocketException: false })
+            if (attempt is { Success: true, HasSocketException: false })
             {
-                result1.StartTime = now;
-                if (result1.Port != _connectionConfig.Port)
+                attempt.StartTime = now;
+                if (attempt.Port != _connectionConfig.Port)
                 {
-                    result1.BackupPortUsed = true;
+                    attempt.BackupPortUsed = true;
                 }
-                return result1;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                failedResult = result1;
+                failedResult = attempt;
             }
 
             itemCounter++;
@@ -181,7 +181,7 @@ public class MikrotikServices : IMikrotikServices
         result.EndTime = DateTime.UtcNow.SetKindUtc();
         return result;
     }
-    private async Task<RouterInfo> DoGetRouterInfo2(MikrotikConnectionConfig connectionConfig, CancellationToken cancellationToken)
+    private async Task<RouterInfo> DoGetRouterInfoInParallel(MikrotikConnectionConfig connectionConfig, CancellationToken cancellationToken)
     {
         RouterInfo result = new RouterInfo { Name = connectionConfig.Name, Host = connectionConfig.Host, Port = connectionConfig.Port, StartTime = DateTime.UtcNow.SetKindUtc() };
 
@@ -303,21 +303,21 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            RouterInfo result1 = DoGetRouterVersionAndUicc(item, cancellationToken);
+            RouterInfo attempt = DoGetRouterVersionAndUicc(item, cancellationToken);
 
-            if (result1 is { Success: true, HasSocketException: false })
+            if (attempt is { Success: true, HasSocketException: false })
             {
-                result1.StartTime = now;
-                if (result1.Port != _connectionConfig.Port)
+                attempt.StartTime = now;
+                if (attempt.Port != _connectionConfig.Port)
                 {
-                    result1.BackupPortUsed = true;
+                    attempt.BackupPortUsed = true;
                 }
-                return result1;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                failedResult = result1;
+                failedResult = attempt;
             }
 
             itemCounter++;
@@ -394,21 +394,21 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            RouterInfo result1 = DoGetInterfaceWireless(item, cancellationToken);
+            RouterInfo attempt = DoGetInterfaceWireless(item, cancellationToken);
 
-            if (result1 is { Success: true, HasSocketException: false })
+            if (attempt is { Success: true, HasSocketException: false })
             {
-                result1.StartTime = now;
-                if (result1.Port != _connectionConfig.Port)
+                attempt.StartTime = now;
+                if (attempt.Port != _connectionConfig.Port)
                 {
-                    result1.BackupPortUsed = true;
+                    attempt.BackupPortUsed = true;
                 }
-                return result1;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                result = result1;
+                result = attempt;
             }
 
             itemCounter++;
@@ -486,21 +486,21 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            RouterInfo result1 = DoGetWirelessSecurityProfiles(item, cancellationToken);
+            RouterInfo attempt = DoGetWirelessSecurityProfiles(item, cancellationToken);
 
-            if (result1 is { Success: true, HasSocketException: false })
+            if (attempt is { Success: true, HasSocketException: false })
             {
-                result1.StartTime = now;
-                if (result1.Port != _connectionConfig.Port)
+                attempt.StartTime = now;
+                if (attempt.Port != _connectionConfig.Port)
                 {
-                    result1.BackupPortUsed = true;
+                    attempt.BackupPortUsed = true;
                 }
-                return result1;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                result = result1;
+                result = attempt;
             }
 
             itemCounter++;
@@ -578,21 +578,21 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            RouterInfo result1 = DoGetHotspotUserProfiles(item, cancellationToken);
+            RouterInfo attempt = DoGetHotspotUserProfiles(item, cancellationToken);
 
-            if (result1 is { Success: true, HasSocketException: false })
+            if (attempt is { Success: true, HasSocketException: false })
             {
-                result1.StartTime = now;
-                if (result1.Port != _connectionConfig.Port)
+                attempt.StartTime = now;
+                if (attempt.Port != _connectionConfig.Port)
                 {
-                    result1.BackupPortUsed = true;
+                    attempt.BackupPortUsed = true;
                 }
-                return result1;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                result = result1;
+                result = attempt;
             }
 
             itemCounter++;
@@ -668,21 +668,21 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            RouterStatisticsRecord result1 = DoGetRouterStatistics(batchId, configurationId, item, cancellationToken);
+            RouterStatisticsRecord attempt = DoGetRouterStatistics(batchId, configurationId, item, cancellationToken);
 
-            if (result1 is { Success: true, HasSocketException: false })
+            if (attempt is { Success: true, HasSocketException: false })
             {
-                result1.StartTime = now;
-                if (result1.Port != _connectionConfig.Port)
+                attempt.StartTime = now;
+                if (attempt.Port != _connectionConfig.Port)
                 {
-                    result1.BackupPortUsed = true;
+                    attempt.BackupPortUsed = true;
                 }
-                return result1;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                result = result1;
+                result = attempt;
             }
 
             itemCounter++;
@@ -788,21 +788,21 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            RouterServicesInfo result1 = DoGetRouterServicesInfo(item, cancellationToken);
+            RouterServicesInfo attempt = DoGetRouterServicesInfo(item, cancellationToken);
 
-            if (result1 is { Success: true, HasSocketException: false })
+            if (attempt is { Success: true, HasSocketException: false })
             {
-                result1.StartTime = now;
-                if (result1.Port != _connectionConfig.Port)
+                attempt.StartTime = now;
+                if (attempt.Port != _connectionConfig.Port)
                 {
-                    result1.BackupPortUsed = true;
+                    attempt.BackupPortUsed = true;
                 }
-                return result1;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                result = result1;
+                result = attempt;
             }
 
             itemCounter++;
@@ -876,17 +876,17 @@ public class MikrotikServices : IMikrotikServices
         int itemCounter = 0;
         foreach (MikrotikConnectionConfig item in configItems)
         {
-            VirtualRouterInfo result1 = DoGetVirtualRouterInfo(item, cancellationToken);
+            VirtualRouterInfo attempt = DoGetVirtualRouterInfo(item, cancellationToken);
 
-            if (result1 is { Success: true })
+            if (attempt is { Success: true })
             {
-                result1.StartTime = now;
-                return result1;
+                attempt.StartTime = now;
+                return attempt;
             }
 
             if (itemCounter == 0)
             {
-                failedResult = result1;
+                failedResult = attempt;
             }
 
             itemCounter++;
@@ -1044,13 +1044,13 @@ public class MikrotikServices : IMikrotikServices
 
     public bool UpdateWirelessNetworkSettings(WirelessNetworkUpdateSettings updateSettings)
     {
-        MainRouterConnectionInfo result = new MainRouterConnectionInfo { Name = _connectionConfig.Name, Host = _connectionConfig.Host, StartTime = DateTime.UtcNow };
+        MainRouterConnectionInfo connectionInfo = new MainRouterConnectionInfo { Name = _connectionConfig.Name, Host = _connectionConfig.Host, StartTime = DateTime.UtcNow };
 
         try
         {
             PingResult pingResult = ExecutePing(_connectionConfig.Host);
-            result.UpdateFrom(pingResult);
-            if (!result.Online)
+            connectionInfo.UpdateFrom(pingResult);
+            if (!connectionInfo.Online)
             {
                 return false;
             }
@@ -1081,13 +1081,13 @@ public class MikrotikServices : IMikrotikServices
 
     public bool UpdateWPAKeySettings(WPAKeysUpdateSettings updateSettings)
     {
-        MainRouterConnectionInfo result = new MainRouterConnectionInfo { Name = _connectionConfig.Name, Host = _connectionConfig.Host, StartTime = DateTime.UtcNow };
+        MainRouterConnectionInfo connectionInfo = new MainRouterConnectionInfo { Name = _connectionConfig.Name, Host = _connectionConfig.Host, StartTime = DateTime.UtcNow };
 
         try
         {
             PingResult pingResult = ExecutePing(_connectionConfig.Host);
-            result.UpdateFrom(pingResult);
-            if (!result.Online)
+            connectionInfo.UpdateFrom(pingResult);
+            if (!connectionInfo.Online)
             {
                 return false;
             }
@@ -1125,13 +1125,13 @@ public class MikrotikServices : IMikrotikServices
 
     public bool UpdateBandwidthSettings(BandwidthUpdateSettings updateSettings)
     {
-        MainRouterConnectionInfo result = new MainRouterConnectionInfo { Name = _connectionConfig.Name, Host = _connectionConfig.Host, StartTime = DateTime.UtcNow };
+        MainRouterConnectionInfo connectionInfo = new MainRouterConnectionInfo { Name = _connectionConfig.Name, Host = _connectionConfig.Host, StartTime = DateTime.UtcNow };
 
         try
         {
             PingResult pingResult = ExecutePing(_connectionConfig.Host);
-            result.UpdateFrom(pingResult);
-            if (!result.Online)
+            connectionInfo.UpdateFrom(pingResult);
+            if (!connectionInfo.Online)
             {
                 return false;
             }
@@ -1147,10 +1147,10 @@ public class MikrotikServices : IMikrotikServices
                 return false;
             }
 
-            foreach (HotspotUserProfile profiles in hotspotProfiles)
+            foreach (HotspotUserProfile profile in hotspotProfiles)
             {
-                profiles.RateLimit = updateSettings.RateLimit;
-                connection.Save(profiles);
+                profile.RateLimit = updateSettings.RateLimit;
+                connection.Save(profile);
             }
             return true;
         }
