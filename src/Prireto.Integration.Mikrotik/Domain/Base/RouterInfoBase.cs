@@ -86,12 +86,12 @@ public class RouterInfoBase: RouterConnectionInfoBase
         MKInterface? wlan = this.AllInterfaces.FirstOrDefault(item => string.Compare(item.Type, "wlan", StringComparison.InvariantCultureIgnoreCase) == 0);
         if (wlan != null)
         {
-            double upload = wlan.TxByte.BytesToMegabytes();
-            double download = wlan.RxByte.BytesToMegabytes();
-            upload = Math.Round(upload, 3);
-            download = Math.Round(download, 3);
-            this.DataUsage.Download = upload;
-            this.DataUsage.Upload = download;
+            double transmitted = wlan.TxByte.BytesToMegabytes();
+            double received = wlan.RxByte.BytesToMegabytes();
+            transmitted = Math.Round(transmitted, 3);
+            received = Math.Round(received, 3);
+            this.DataUsage.Download = transmitted;
+            this.DataUsage.Upload = received;
         }
     }
     private void DoUpdateFromInterfaceWireless()
