@@ -1,4 +1,5 @@
 using Prireto.Integration.Mikrotik.Domain;
+using Prireto.Integration.Mikrotik.Extensions;
 using Prireto.Integration.Mikrotik.Providers;
 using Prireto.Integration.Mikrotik.Services;
 
@@ -42,6 +43,8 @@ public class MainRouterTests : RouterStandInTestBase
         routerServices.Refresh();
 
         Assert.Equal(new[] { "bus-099", "bus-101", "bus-102", "bus-103" }, routerServices.RouterConfigurations.Select(item => item.Name));
+        List<RouterConfiguration> disconnected = new List<RouterConfiguration> { new RouterConfiguration { Name = "bus-101", IpAddress = "127.0.0.2", Connected = false } };
+        Assert.True(disconnected.UpdateFromActiveConnections(routerServices.ActiveConnectionInfo.ActiveConnections.Where(item => item.Name == "bus-101").ToList()));
     }
 
     [Fact]

@@ -60,6 +60,9 @@ public class RouterInfoTests : RouterStandInTestBase
         Assert.Equal(8729, new RouterConfigurationInfoProvider().GetRouterConfigurations().Single(item => item.Name == "bus-102").Port);
         Assert.False(disabled.Success);
         Assert.True(disabled.ApiNotEnabledError);
+        _server.Routers.Single(item => item.Name == "bus-101").Menus.Remove("/log");
+        RouterInfo noLogs = routerServices.GetRouterInfo(Router(routerServices, "bus-101"), (_, _) => { });
+        Assert.Equal((false, "no such command prefix"), (noLogs.Success, noLogs.ErrorMessage));
     }
 
     [Fact]
@@ -67,10 +70,12 @@ public class RouterInfoTests : RouterStandInTestBase
     {
         MikrotikRouterServices services = new MikrotikRouterServices(LoggerFactory);
 
-        RouterInfo info = services.GetRouterInfo(new RouterConfiguration { Name = "bus-102", IpAddress = "127.0.0.3" });
+        RouterConfiguration bus102 = new RouterConfiguration { Name = "bus-102", IpAddress = "127.0.0.3" };
+        RouterInfo info = services.GetRouterInfo(bus102);
 
         Assert.True(info.Success && info.BackupPortUsed);
         Assert.Equal("bus-102", info.Identity);
+        Assert.Empty(bus102.BackupPorts);
     }
 
     [Fact]
@@ -110,6 +115,8 @@ public class RouterInfoTests : RouterStandInTestBase
         Assert.Equal((10485760.0, 52428800.0), (bus101.Upload, bus101.Download));
         Assert.True(bus102.Success && bus102.BackupPortUsed);
         Assert.Equal(("-73 dBm", 1), (bus102.SignalLevel, bus102.ActiveUserCount));
+        _server.Routers.Single(item => item.Name == "bus-102").Menus["/interface/lte/at-chat"][0]["output"] = "+CSQ: 99,99";
+        Assert.Equal("", services.GetRouterStatistics(new RouterConfiguration { Name = "bus-102", IpAddress = "127.0.0.3" }, 42).SignalLevel);
     }
 
     [Fact]

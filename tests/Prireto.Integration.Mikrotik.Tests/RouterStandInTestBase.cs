@@ -12,7 +12,7 @@ namespace Prireto.Integration.Mikrotik.Tests;
 // Each test: the router stand-in freshly started in-process, and an empty configuration store (the Configuration folder of a new working directory).
 public abstract class RouterStandInTestBase : IDisposable
 {
-    private readonly RouterOsServer _server;
+    protected readonly RouterOsServer _server;
     private readonly string _previousDirectory = Directory.GetCurrentDirectory();
 
     protected ILoggerFactory LoggerFactory { get; } = NullLoggerFactory.Instance;

@@ -31,6 +31,7 @@ public static class RouterConfigurationListExtensions
             Domain.RouterConfiguration? existing = thisList.FirstOrDefault(item => item.IpAddress == activeConnection.Address);
             if (existing != null)
             {
+                diff |= !existing.Connected;
                 existing.Connected = true;
                 if (string.Compare(existing.Name, activeConnection.Name, StringComparison.InvariantCultureIgnoreCase) != 0)
                 {

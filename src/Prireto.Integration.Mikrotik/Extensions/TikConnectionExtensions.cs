@@ -235,6 +235,7 @@ internal static class TikConnectionExtensions
         {
             ILogger logger = Log.Logger;
             logger.Error(ex, "Failed in DoActualGetLogs " + ex.Message);
+            throw;
         }
     }
 
@@ -287,6 +288,7 @@ internal static class TikConnectionExtensions
 
             ILogger logger = Log.Logger;
             logger.Error(ex, "Failed in TikConnection.DoActualGetFiles()" + ex.Message);
+            throw;
         }
     }
 
@@ -334,6 +336,7 @@ internal static class TikConnectionExtensions
         {
             ILogger logger = Log.Logger;
             logger.Error(ex, "Failed in TikConnection.DoActualQueues()" + ex.Message);
+            throw;
         }
     }
 
@@ -381,6 +384,7 @@ internal static class TikConnectionExtensions
         {
             ILogger logger = Log.Logger;
             logger.Error(ex, "Failed in TikConnection.DoActualHotspotUserProfiles()" + ex.Message);
+            throw;
         }
     }
 
@@ -542,7 +546,8 @@ internal static class TikConnectionExtensions
             string? strRet = cmd.ExecuteScalar();
             string val = strRet.Replace("+CSQ: ", "").Split(',')[0];
             int ss = 2 * (int.Parse(val) - 1) - 111;
-            signalStrength = ss.ToString() + " dBm";
+            if (int.Parse(val) != 99) // 99: no signal known or detectable
+                signalStrength = ss.ToString() + " dBm";
         }
         catch (Exception ex)
         {

@@ -130,7 +130,7 @@ public class MikrotikRouterServices : MikrotikRouterServicesBase, IMikrotikRoute
             port = routerConfiguration.Port;
         }
 
-        var backupPorts = routerConfiguration.BackupPorts;
+        var backupPorts = routerConfiguration.BackupPorts.ToList();
         foreach (var backupPort in _defaultRouterConnectionInfo.BackupPorts)
         {
             if (!backupPorts.Contains(backupPort) && backupPort != port)

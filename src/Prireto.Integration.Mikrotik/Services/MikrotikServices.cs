@@ -1241,7 +1241,7 @@ public class MikrotikServices : IMikrotikServices
         PingResult result = new PingResult { Host = ipAddress };
         try
         {
-            Ping ping = new Ping();
+            using Ping ping = new Ping();
             PingReply pingReply = ping.Send(ipAddress);
             if (pingReply.Status == IPStatus.Success)
             {
